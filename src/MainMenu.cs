@@ -146,8 +146,8 @@ public class MainMenu : MonoBehaviour {
         {
             PlayerPrefs.SetInt("Medium_Mode", 1);
         }
-        // Hard unlocks on index 9 of the Hard array itself, not the Medium array.
-        if (Hard_level_array[9])
+        // Hard unlocks on index 9 of the Medium array, as Medium does on the Easy array.
+        if (Medium_level_array[9])
         {
             PlayerPrefs.SetInt("Hard_Mode", 1);
         }

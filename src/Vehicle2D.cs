@@ -423,7 +423,7 @@ public class Vehicle2D : MonoBehaviour
 			obj_rockMaterial.SetColor("_Color",rockColor);
 			obj_rockMaterial.SetTextureScale("_MainTex",new Vector2 (1,1));
 
-		snow = Resources.Load ("Materials/snow", typeof (Texture2D)) as Material;
+		snow = Resources.Load ("Materials/snow", typeof (Material)) as Material;
 			Snow_Particle.GetComponent<Renderer> ().material = snow;
 
 			Snow_Particle.GetComponent<ParticleSystemRenderer> ().renderMode= ParticleSystemRenderMode.Billboard ;
@@ -451,7 +451,7 @@ public class Vehicle2D : MonoBehaviour
 			obj_grassMaterial.SetColor("_Color",grassColor);
 			obj_rockMaterial.SetColor("_Color",rockColor);
 			obj_rockMaterial.SetTextureScale("_MainTex",new Vector2 (1,1));
-			mars = Resources.Load ("Materials/mars", typeof (Texture2D)) as Material;
+			mars = Resources.Load ("Materials/mars", typeof (Material)) as Material;
 			Mars_Particle.GetComponent<Renderer> ().material = mars;
 			
 			Mars_Particle.GetComponent<ParticleSystemRenderer> ().renderMode= ParticleSystemRenderMode.Billboard ;

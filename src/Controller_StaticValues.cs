@@ -1,0 +1,3 @@
+public class Controller_StaticValues {
+    public static bool showAd;
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class Vehicle2DParts : MonoBehaviour {
+    public Vehicle2DWheel[] wheels;
+}
