@@ -113,12 +113,14 @@ public class UnityPlayer
 		foreach (GameObject go in PlayerLoop.objects)
 		{
 			if (!go.activeInHierarchy) continue;
-			snapshot[go.path] = "shown";
+			string path = go.path;
+			for (int copy = 2; snapshot.ContainsKey(path); copy++) path = go.path + " #" + copy;
+			snapshot[path] = "shown";
 			UILabel label = go.GetComponent<UILabel>();
-			if (label != null) snapshot[go.path + " text"] = "\"" + label.text + "\"";
+			if (label != null) snapshot[path + " text"] = "\"" + label.text + "\"";
 			UI2DSprite sprite = go.GetComponent<UI2DSprite>();
-			if (sprite != null && sprite.sprite2D != null) snapshot[go.path + " sprite"] = sprite.sprite2D.name;
-			if (sprite != null) snapshot[go.path + " fill"] = "fill " + sprite.fillAmount.ToString("0.###");
+			if (sprite != null && sprite.sprite2D != null) snapshot[path + " sprite"] = sprite.sprite2D.name;
+			if (sprite != null) snapshot[path + " fill"] = "fill " + sprite.fillAmount.ToString("0.###");
 		}
 		snapshot["time scale"] = Time.timeScale.ToString();
 		if (scene == "gameScene")
@@ -130,8 +132,8 @@ public class UnityPlayer
 		return snapshot;
 	}
 
-	// One frame; the engine moves the truck by its velocity, and a requested scene loads at the
-	// end of the frame.
+	// One frame; the engine moves the truck by its velocity. A requested scene loads at the end
+	// of the frame and runs its first frame.
 	public void Frame()
 	{
 		GameObject truck = scene == "gameScene" ? Obj("BigFoot") : null;
@@ -143,6 +145,7 @@ public class UnityPlayer
 		if (Application.loadedLevelName == "menuScene" || Application.loadedLevelName == "gameScene")
 		{
 			Load(Application.loadedLevelName);
+			Frame();
 			return;
 		}
 		Console.WriteLine(Application.loadedLevelName + " is not in this code; staying in " + scene);
