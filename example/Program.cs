@@ -9,6 +9,7 @@ public class UnityPlayer
 {
 	public string scene;
 	Dictionary<string, GameObject> made;
+	GameObject truck;
 	Dictionary<string, string> seen = new Dictionary<string, string>();
 
 	public static void Main()
@@ -72,12 +73,12 @@ public class UnityPlayer
 				Frame();
 				break;
 			case "pref": PlayerPrefs.SetInt(arg.Split(' ')[0], int.Parse(arg.Split(' ')[1])); break;
-			case "velocity": Obj("BigFoot").GetComponent<Rigidbody>().velocity.x = float.Parse(arg); break;
-			case "roll": Obj("BigFoot").transform.eulerAngles.z = float.Parse(arg); break;
-			case "ground": Obj("BigFoot").SendMessage(arg == "on" ? "OnCollisionStay" : "OnCollisionExit", new Collision()); break;
+			case "velocity": truck.GetComponent<Rigidbody>().velocity.x = float.Parse(arg); break;
+			case "roll": truck.transform.eulerAngles.z = float.Parse(arg); break;
+			case "ground": truck.SendMessage(arg == "on" ? "OnCollisionStay" : "OnCollisionExit", new Collision()); break;
 			case "health": Obj("HealthMeter").GetComponent<UI2DSprite>().fillAmount = float.Parse(arg); break;
 			default:
-				Obj(scene == "menuScene" ? "MainMenu" : "BigFoot").SendMessage(words[0], arg == null ? null : GameObject.Find(arg));
+				(truck ?? Obj("MainMenu")).SendMessage(words[0], arg == null ? null : GameObject.Find(arg));
 				Frame();
 				break;
 		}
@@ -136,7 +137,6 @@ public class UnityPlayer
 	// of the frame and runs its first frame.
 	public void Frame()
 	{
-		GameObject truck = scene == "gameScene" ? Obj("BigFoot") : null;
 		if (truck != null)
 			truck.transform.position = truck.transform.position + truck.GetComponent<Rigidbody>().velocity * (0.02f * Time.timeScale);
 		PlayerLoop.RunFrame();
@@ -159,6 +159,7 @@ public class UnityPlayer
 		Console.WriteLine("-- " + name + " --");
 		seen = new Dictionary<string, string>();
 		made = new Dictionary<string, GameObject>();
+		truck = null;
 		if (name == "menuScene") BuildMenu();
 		else BuildGame();
 	}
@@ -269,7 +270,7 @@ public class UnityPlayer
 
 	void BuildGame()
 	{
-		Make("BigFoot", typeof(Rigidbody));
+		truck = Make("BigFoot", typeof(Rigidbody));
 		Vehicle2D car = Add<Vehicle2D>("BigFoot");
 		Add<Vehicle2DParts>("BigFoot").wheels = new[] { Wheel("BigFoot/Forward Wheel"), Wheel("BigFoot/Back Wheel_Suspension/Back Wheel") };
 		Add<V2DInputController>("BigFoot");
