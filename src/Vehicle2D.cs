@@ -65,6 +65,7 @@ public class Vehicle2D : MonoBehaviour
 	public int level_time = 0;
 	public int level_target = 0;
 	public int level_coin = 0;
+	private int saved_coin = 0;
 	public UILabel time_text;
 	public UILabel brief_time;
 	public UILabel brief_target;
@@ -973,8 +974,9 @@ public class Vehicle2D : MonoBehaviour
 			}
 			
 		}
-		// Coins collected this run are added to the saved total each time a game over is reached.
-		PlayerPrefs.SetInt ("Total_Coins", PlayerPrefs.GetInt ("Total_Coins") + level_coin);
+		// Coins collected this run and not yet saved are added to the saved total.
+		PlayerPrefs.SetInt ("Total_Coins", PlayerPrefs.GetInt ("Total_Coins") + level_coin - saved_coin);
+		saved_coin = level_coin;
 		PlayerPrefs.SetInt ("Total_Hearts", PlayerPrefs.GetInt ("Total_Hearts"));
 		
 		
@@ -1009,7 +1011,8 @@ public class Vehicle2D : MonoBehaviour
 		SoundHandler.isButtonClick=true;
 		
 		gamestate = PLAY;
-		PlayerPrefs.SetInt ("Total_Coins", PlayerPrefs.GetInt ("Total_Coins") + level_coin);
+		PlayerPrefs.SetInt ("Total_Coins", PlayerPrefs.GetInt ("Total_Coins") + level_coin - saved_coin);
+		saved_coin = level_coin;
 		PlayerPrefs.SetInt ("Total_Hearts", PlayerPrefs.GetInt ("Total_Hearts"));
 		
 		

@@ -191,6 +191,8 @@ public class GameTests : Game
 		Assert.True(Shown("ratePrompt"));
 		Run("frames 1");
 		Assert.Equal(0, Time.timeScale);
+		Run("endGame");
+		Assert.Equal(107, PlayerPrefs.GetInt("Total_Coins"));
 	}
 
 	[Fact]
@@ -318,7 +320,9 @@ public class GameTests : Game
 	public void ReviveCostsTwoHearts()
 	{
 		Endless(1);
+		Car.level_coin = 4;
 		Run("velocity 5", "frames 50", "velocity 0", "roll 200", "ground on", "frames 170");
+		Assert.Equal(104, PlayerPrefs.GetInt("Total_Coins"));
 		Run("saveYes");
 		Assert.True(Shown("BuyHeartPrompt"));
 		Assert.False(Shown("gameOverPage"));
@@ -334,6 +338,10 @@ public class GameTests : Game
 		Assert.Equal(1, Time.timeScale);
 		Run("frames 300");
 		Assert.False(Shown("gameOverPage"));
+		Car.level_coin = 6;
+		Run("health 0", "frames 200");
+		Assert.True(Shown("gameOverPage"));
+		Assert.Equal(106, PlayerPrefs.GetInt("Total_Coins"));
 	}
 
 	[Fact]
