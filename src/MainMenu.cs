@@ -917,24 +917,22 @@ public class MainMenu : MonoBehaviour {
     {
         // Random.Range with int arguments excludes the upper bound, so randon_range(60, 90) yields
         // 60..89 and the ranges used in set_target never reach their upper figure.
-        int time = UnityEngine.Random.Range(start, end);
-        return time;
+        return UnityEngine.Random.Range(start, end);
     }
 
     //Calculate Target points
     int cal_target(int time, int coin)
     {
         // Target is the coin rate times the number of started ten-second blocks, rounding up.
-        // Example: time 95 gives q = 9, r = 5, so q becomes 10 and a rate of 7 gives a target of
-        // 70; time 90 gives exactly 9 blocks.
-        int q = time / 10;
-        int r = time % 10;
-        if (r > 0)
+        // Example: time 95 gives blocks = 9, rest = 5, so blocks becomes 10 and a rate of 7 gives
+        // a target of 70; time 90 gives exactly 9 blocks.
+        int blocks = time / 10;
+        int rest = time % 10;
+        if (rest > 0)
         {
-            q = q + 1;
+            blocks = blocks + 1;
         }
-        int result = q * coin;
-        return result;
+        return blocks * coin;
     }
 	void exit_yes(){
         using (AndroidJavaClass javaClass = new AndroidJavaClass("com.games.apps.main.MainPanelActivity"))

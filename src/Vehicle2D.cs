@@ -141,10 +141,10 @@ public class Vehicle2D : MonoBehaviour
 		
 		
 		obj_Heart = GameObject.Find ("lbl_heart");
-		label_Heart = (UILabel)obj_Heart.GetComponent<UILabel>();
+		label_Heart = obj_Heart.GetComponent<UILabel>();
 		
 		obj_Coins = GameObject.Find ("lbl_coins");
-		label_coins = (UILabel)obj_Coins.GetComponent<UILabel>();
+		label_coins = obj_Coins.GetComponent<UILabel>();
 		
 		
 		totalBoost_Label.text = PlayerPrefs.GetInt ("totalBoost").ToString ();
@@ -172,7 +172,7 @@ public class Vehicle2D : MonoBehaviour
 		
 		
 		obj_lbl_BoostCoins = GameObject.Find ("label_BoostCoins");
-		lbl_BoostCoins = (UILabel)obj_lbl_BoostCoins.GetComponent<UILabel>();
+		lbl_BoostCoins = obj_lbl_BoostCoins.GetComponent<UILabel>();
 		
 		level_coin = 0;
 		
@@ -1507,8 +1507,7 @@ public class Vehicle2D : MonoBehaviour
 	
 	private int randon_range(int start,int end){
 		// The end bound is excluded, so (60,90) yields 60 to 89.
-		int range = UnityEngine.Random.Range (start, end);
-		return range;
+		return UnityEngine.Random.Range (start, end);
 	}
 	
 	/// <summary>
@@ -1516,13 +1515,12 @@ public class Vehicle2D : MonoBehaviour
 	/// gives 10 blocks × 7 = 70.
 	/// </summary>
 	private int cal_target(int time , int coin){
-		int min = time / 10;
-		int sec = time % 10;
-		if (sec > 0) {
-			min++;
+		int blocks = time / 10;
+		int rest = time % 10;
+		if (rest > 0) {
+			blocks++;
 		}
-		int target = min * coin;
-		return target;
+		return blocks * coin;
 	}
 	
 	private void Play_Btn(){
