@@ -162,9 +162,8 @@ public class MainMenu : MonoBehaviour {
 
 
 		isClick = false;
-        // -1 matches Unity's SleepTimeout.NeverSleep, which keeps the screen on while the menu is
-        // open.
-        Screen.sleepTimeout = -1;
+        // The screen stays on while the menu is open.
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
         obj_home = GameObject.Find ("homePage");
         obj_help = GameObject.Find ("helpPage");
 		obj_mode = GameObject.Find ("modePage");

@@ -558,7 +558,7 @@ public class Vehicle2D : MonoBehaviour
 		// Health below 10% ends the run. The truck is stopped here so the crash effects spawn
 		// where it stands.
 		if (obj_healthBar.GetComponent<UI2DSprite>().fillAmount < 0.1f && !isgameOver) {
-			rigidbody.velocity = new Vector3 (0, 0, 0);
+			rigidbody.velocity = Vector3.zero;
 			gamestate = OVER;
 		}
 		
@@ -832,7 +832,7 @@ public class Vehicle2D : MonoBehaviour
 		
 		// Reviving resets the rotation and lifts the truck 1 unit up and 0.5 forward, so it does
 		// not restart upside down or inside the ground.
-		rigidbody.transform.eulerAngles = new Vector3 (0, 0, 0);
+		rigidbody.transform.eulerAngles = Vector3.zero;
 		rigidbody.transform.localPosition = new Vector3 (rigidbody.transform.position.x + 0.5f, rigidbody.transform.position.y + 1f, rigidbody.transform.position.z);
 		
 		if (NGUITools.GetActive (obj_BuyBoostPage)) {
@@ -880,7 +880,7 @@ public class Vehicle2D : MonoBehaviour
 			Big_foot_BackWheel.active = true;
 			
 			//Firework effect
-			Instantiate (Resources.Load ("Prefabs/CFX_Firework"), transform.position, Quaternion.Euler (0, 0, 0));
+			Instantiate (Resources.Load ("Prefabs/CFX_Firework"), transform.position, Quaternion.identity);
 			PlayerPrefs.SetInt ("Total_Hearts", (PlayerPrefs.GetInt ("Total_Hearts") - 2));
 			obj_healthBar.GetComponent<UI2DSprite>().fillAmount=1.0f;
 			NGUITools.SetActive (obj_gameOverPage, false);
@@ -1218,12 +1218,12 @@ public class Vehicle2D : MonoBehaviour
 	public void Clicked_Next() {
 		SoundHandler.isButtonClick = true;
 		switch (currentTutScene) {
-		case 1: currentTutScene = tutScene_2; break;
-		case 2: currentTutScene = tutScene_3; break;
-		case 3: currentTutScene = tutScene_4; break;
-		case 4: currentTutScene = tutScene_5; break;
-		case 5: currentTutScene = tutScene_6; break;
-		case 6: break;
+		case tutScene_1: currentTutScene = tutScene_2; break;
+		case tutScene_2: currentTutScene = tutScene_3; break;
+		case tutScene_3: currentTutScene = tutScene_4; break;
+		case tutScene_4: currentTutScene = tutScene_5; break;
+		case tutScene_5: currentTutScene = tutScene_6; break;
+		case tutScene_6: break;
 		default: break;
 		}
 		switchTut();
@@ -1232,12 +1232,12 @@ public class Vehicle2D : MonoBehaviour
 	public void Clicked_Back() {
 		SoundHandler.isButtonClick = true;
 		switch (currentTutScene) {
-		case 1: break;
-		case 2: currentTutScene = tutScene_1; break;
-		case 3: currentTutScene = tutScene_2; break;
-		case 4: currentTutScene = tutScene_3; break;
-		case 5: currentTutScene = tutScene_4; break;
-		case 6: currentTutScene = tutScene_5; break;
+		case tutScene_1: break;
+		case tutScene_2: currentTutScene = tutScene_1; break;
+		case tutScene_3: currentTutScene = tutScene_2; break;
+		case tutScene_4: currentTutScene = tutScene_3; break;
+		case tutScene_5: currentTutScene = tutScene_4; break;
+		case tutScene_6: currentTutScene = tutScene_5; break;
 		default: break;
 		}
 		switchTut();
@@ -1288,32 +1288,32 @@ public class Vehicle2D : MonoBehaviour
 		NGUITools.SetActive (tut_6, false);
 		
 		switch (currentTutScene) {
-		case 1:
+		case tutScene_1:
 			NGUITools.SetActive (tut_1, true);
 			NGUITools.SetActive (buttonBack, false);
 			NGUITools.SetActive (buttonNxt, true);
 			break;
-		case 2:
+		case tutScene_2:
 			NGUITools.SetActive (tut_2, true);
 			NGUITools.SetActive (buttonBack, true);
 			NGUITools.SetActive (buttonNxt, true);
 			break;
-		case 3:
+		case tutScene_3:
 			NGUITools.SetActive (tut_3, true);
 			NGUITools.SetActive (buttonBack, true);
 			NGUITools.SetActive (buttonNxt, true);
 			break;
-		case 4:
+		case tutScene_4:
 			NGUITools.SetActive (tut_4, true);
 			NGUITools.SetActive (buttonBack, true);
 			NGUITools.SetActive (buttonNxt, true);
 			break;
-		case 5:
+		case tutScene_5:
 			NGUITools.SetActive (tut_5, true);
 			NGUITools.SetActive (buttonBack, true);
 			NGUITools.SetActive (buttonNxt, true);
 			break;
-		case 6:
+		case tutScene_6:
 			NGUITools.SetActive (tut_6, true);
 			NGUITools.SetActive (buttonBack, true);
 			NGUITools.SetActive (buttonNxt, false);
