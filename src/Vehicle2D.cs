@@ -79,8 +79,8 @@ public class Vehicle2D : MonoBehaviour
 	private const int tutScene_5 = 5;
 	private const int tutScene_6 = 6;
 	
-	public GameObject xx1;
-	public GameObject xx2;
+	public GameObject smokeTrail_1;
+	public GameObject smokeTrail_2;
 	
 	public GameObject Big_foot_FwdWheel;
 	public GameObject Big_foot_BackWheel;
@@ -176,8 +176,8 @@ public class Vehicle2D : MonoBehaviour
 		
 		level_coin = 0;
 		
-		label_coins.text = string.Empty + level_coin;
-		label_Heart.text = string.Empty + PlayerPrefs.GetInt("Total_Hearts");
+		label_coins.text = level_coin.ToString();
+		label_Heart.text = PlayerPrefs.GetInt("Total_Hearts").ToString();
 		
 		
 		int cTexture = PlayerPrefs.GetInt("currentTexture");
@@ -531,10 +531,10 @@ public class Vehicle2D : MonoBehaviour
 		// isgameOver latches the crash so the smoke and the carBlast coroutine start once per
 		// crash. Reviving through saveYes or AfterBuy clears it again.
 		if (gamestate == OVER && !isgameOver) {
-						xx1 = Instantiate (Resources.Load ("Prefabs/CFX_SmokeTrail"), transform.position, Quaternion.identity) as GameObject;
-						xx2 = Instantiate (Resources.Load ("Prefabs/CFX_SmokeTrail"), transform.position, Quaternion.identity) as GameObject;
-						xx1.transform.parent = transform;
-						xx2.transform.parent = transform;
+						smokeTrail_1 = Instantiate (Resources.Load ("Prefabs/CFX_SmokeTrail"), transform.position, Quaternion.identity) as GameObject;
+						smokeTrail_2 = Instantiate (Resources.Load ("Prefabs/CFX_SmokeTrail"), transform.position, Quaternion.identity) as GameObject;
+						smokeTrail_1.transform.parent = transform;
+						smokeTrail_2.transform.parent = transform;
 						
 						StartCoroutine ("carBlast");
 						isgameOver = true;
@@ -750,8 +750,8 @@ public class Vehicle2D : MonoBehaviour
 				obj_btn_pause.GetComponent<UI2DSprite>().sprite2D = play_sprite;
 				counter=0;
 				
-				label_coins.text = string.Empty + level_coin;
-				label_Heart.text = string.Empty + PlayerPrefs.GetInt("Total_Hearts");
+				label_coins.text = level_coin.ToString();
+				label_Heart.text = PlayerPrefs.GetInt("Total_Hearts").ToString();
 				Debug.Log ("play_sprite");
 				
 			}
@@ -765,12 +765,12 @@ public class Vehicle2D : MonoBehaviour
 		if (isBoostUp && gamestate == PLAY) {
 			if(NGUITools.GetActive(obj_BuyBoostPage)   == false  && NGUITools.GetActive(obj_gameOverPage)   == false  && NGUITools.GetActive(obj_BuyHeartPrompt)   == false){
 				SoundHandler.isboostClick=true;
-				GameObject boost_prefab = GameObject.Find ("boost_particle");
+				GameObject boost_particle = GameObject.Find ("boost_particle");
 				
 				
 				obj_btn_boost.GetComponent<UI2DSprite>().sprite2D = boost_select_sprite;
 				
-				GameObject cfx_wall = Instantiate(Resources.Load("Prefabs/CFX_LightWall"), new Vector3(boost_prefab.transform.position.x,boost_prefab.transform.position.y,boost_prefab.transform.position.z), Quaternion.identity) as GameObject;
+				GameObject cfx_wall = Instantiate(Resources.Load("Prefabs/CFX_LightWall"), boost_particle.transform.position, Quaternion.identity) as GameObject;
 				cfx_wall.transform.parent = this.transform;
 				
 				cfx_wall.GetComponent<ParticleSystem>().startSize= 0.4f;
@@ -825,8 +825,8 @@ public class Vehicle2D : MonoBehaviour
 		obj_btn_pause.GetComponent<UI2DSprite>().sprite2D = play_sprite;
 		Debug.Log ("play_sprite");
 		counter=0;
-		label_coins.text = string.Empty + level_coin;
-		label_Heart.text = string.Empty + PlayerPrefs.GetInt("Total_Hearts");
+		label_coins.text = level_coin.ToString();
+		label_Heart.text = PlayerPrefs.GetInt("Total_Hearts").ToString();
 		
 		NGUITools.SetActive (obj_gameOverPage, false);
 		
@@ -932,7 +932,7 @@ public class Vehicle2D : MonoBehaviour
 	/// </summary>
 	private IEnumerator carBlast(){
 		yield return new WaitForSeconds(2f);
-		Destroy(xx1); Destroy(xx2);
+		Destroy(smokeTrail_1); Destroy(smokeTrail_2);
 		
 		SoundHandler.isPlayerDeath = true;
 		Instantiate(Resources.Load("Prefabs/CFX_GroundSmokeExplosionAlt"), transform.position, Quaternion.identity);
@@ -1017,8 +1017,8 @@ public class Vehicle2D : MonoBehaviour
 		
 		
 		
-		label_coins.text = string.Empty + level_coin;
-		label_Heart.text = string.Empty + PlayerPrefs.GetInt("Total_Hearts");
+		label_coins.text = level_coin.ToString();
+		label_Heart.text = PlayerPrefs.GetInt("Total_Hearts").ToString();
 		
 		Application.LoadLevel ("menuScene");
 		
@@ -1188,7 +1188,7 @@ public class Vehicle2D : MonoBehaviour
 		obj_btn_pause.GetComponent<UI2DSprite>().sprite2D = play_sprite;
 		Debug.Log ("play_sprite");
 		
-		label_coins.text = string.Empty + level_coin;
+		label_coins.text = level_coin.ToString();
 		
 		
 	}
