@@ -863,9 +863,9 @@ public class MainMenu : MonoBehaviour {
                 // Coins per ten-second block for Easy are 5..9 because the upper bound is
                 // exclusive. It is drawn after the time, so both random values change on every
                 // level start.
-                int target = randon_range(5, 10);
+                int coin = randon_range(5, 10);
 
-                Level_Target = cal_target(Level_Time, target);
+                Level_Target = cal_target(Level_Time, coin);
                 break;
 
             case 2://Medium mode
@@ -884,9 +884,9 @@ public class MainMenu : MonoBehaviour {
                         Level_Time = randon_range(225, 270);
                         break;
                 }
-                target = randon_range(10, 15);
+                coin = randon_range(10, 15);
 
-                Level_Target = cal_target(Level_Time, target);
+                Level_Target = cal_target(Level_Time, coin);
                 break;
 
             case 3://Hard mode
@@ -905,9 +905,9 @@ public class MainMenu : MonoBehaviour {
                         Level_Time = randon_range(315, 375);
                         break;
                 }
-                target = randon_range(15, 20);
+                coin = randon_range(15, 20);
 
-                Level_Target = cal_target(Level_Time, target);
+                Level_Target = cal_target(Level_Time, coin);
                 break;
         }
     }

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The game scene's jobs, through Vehicle2D in the example's gameScene.
+// What a player can do in the game scene, through Vehicle2D in the example's gameScene.
 public class GameTests : Game
 {
 	Vehicle2D Car { get { return game.Get<Vehicle2D>("BigFoot"); } }

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The menu scene's jobs, through MainMenu in the example's menuScene.
+// What a player can do in the menu scene, through MainMenu in the example's menuScene.
 public class MenuTests : Game
 {
 	[Fact]
